@@ -25,12 +25,11 @@ namespace Monotree.Shapes
 
         public override bool Contains(Point point)
         {
-            // Hit testing widens the line to the same 8 pixel width as the drawn pen, so a click
-            // anywhere on the visible stroke counts.
+            // Hit testing uses the outline of the same 8 pixel pen as Draw, so a click anywhere
+            // on the visible stroke counts.
             GraphicsPath path = new GraphicsPath();
             path.AddLine(start, end);
-            path.Widen(new Pen(Color.Gainsboro, 8));
-            return path.IsVisible(point);
+            return path.IsOutlineVisible(point, new Pen(Color.Gainsboro, 8));
         }
 
         public override void MoveToRight(int x) { start.X += x; end.X += x; }
