@@ -22,8 +22,8 @@ namespace Monotree
         }
 
         /// <summary>
-        /// Each line holds a revision id and the ids of its parents, separated by spaces, children
-        /// before their parents, as printed by git rev-list --topo-order --parents --all.
+        /// Each line holds a revision id and the ids of its parents, separated by spaces, in any
+        /// order, such as git rev-list --topo-order --parents --all prints them.
         /// </summary>
         internal static Revisions Read(TextReader reader)
         {

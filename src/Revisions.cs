@@ -57,6 +57,9 @@ namespace Monotree
             revisions.Add(rev);
             LinkNewRevision(rev);
             this.parents.Add(new KeyValuePair<Revision, List<string>>(rev, parents));
+            // Parents added before this revision are linked as if they had just arrived.
+            foreach (Revision parent in revisions.FindAll(r => parents.Contains(r.ID)))
+                LinkNewRevision(parent);
         }
 
         public void AddWithChildren(string id, List<string> children)
@@ -65,6 +68,8 @@ namespace Monotree
             revisions.Add(rev);
             LinkNewRevision(rev);
             this.children.Add(new KeyValuePair<Revision, List<string>>(rev, children));
+            foreach (Revision child in revisions.FindAll(r => children.Contains(r.ID)))
+                LinkNewRevision(child);
         }
 
         // Some revisions have children or parents that have not yet been added; once they are, link those together.

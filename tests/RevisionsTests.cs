@@ -82,6 +82,18 @@ public class RevisionsTests
         AssertLinkedAsHistory(revisions);
         Assert.Null(revisions["unknown"]);
 
+        var parentsFirst = new Revisions();
+        foreach (var line in history.Reverse())
+            parentsFirst.AddWithParents(line[0], line.Skip(1).ToList());
+        parentsFirst.Align();
+        AssertLinkedAsHistory(parentsFirst);
+
+        var childrenFirst = new Revisions();
+        foreach (var line in history)
+            childrenFirst.AddWithChildren(line[0], history.Where(l => l.Skip(1).Contains(line[0])).Select(l => l[0]).ToList());
+        childrenFirst.Align();
+        AssertLinkedAsHistory(childrenFirst);
+
         var partial = new Revisions();
         partial.AddWithParents("y", new List<string> { "x" });
         partial.AddWithParents("x", new List<string> { "missing" });

@@ -27,9 +27,12 @@ namespace Monotree.Shapes
         {
             // Hit testing uses the outline of the same 8 pixel pen as Draw, so a click anywhere
             // on the visible stroke counts.
-            GraphicsPath path = new GraphicsPath();
-            path.AddLine(start, end);
-            return path.IsOutlineVisible(point, new Pen(Color.Gainsboro, 8));
+            using (GraphicsPath path = new GraphicsPath())
+            using (Pen pen = new Pen(Color.Gainsboro, 8))
+            {
+                path.AddLine(start, end);
+                return path.IsOutlineVisible(point, pen);
+            }
         }
 
         public override void MoveToRight(int x) { start.X += x; end.X += x; }
@@ -50,10 +53,12 @@ namespace Monotree.Shapes
 
         public override void Draw(Graphics g)
         {
-            Pen pen = new Pen(Color.Gainsboro, 8);
-            // Only the end point gets the head, so the arrow points from start to end.
-            pen.SetLineCap(LineCap.NoAnchor, LineCap.ArrowAnchor, DashCap.Round);
-            g.DrawLine(pen, start, end);
+            using (Pen pen = new Pen(Color.Gainsboro, 8))
+            {
+                // Only the end point gets the head, so the arrow points from start to end.
+                pen.SetLineCap(LineCap.NoAnchor, LineCap.ArrowAnchor, DashCap.Round);
+                g.DrawLine(pen, start, end);
+            }
         }
     }
 }

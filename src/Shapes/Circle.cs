@@ -46,8 +46,12 @@ namespace Monotree.Shapes
 		public override void Draw(Graphics g)
 		{
 			// Sixty is twice the radius, the circle's full diameter.
-			g.FillEllipse(new SolidBrush(background), center.X-radius, center.Y-radius, 60, 60);
-			g.DrawArc(new Pen(Color.Black, 2), center.X-radius, center.Y-radius, 60, 60, 0, 360);
+			using (SolidBrush brush = new SolidBrush(background))
+			using (Pen pen = new Pen(Color.Black, 2))
+			{
+				g.FillEllipse(brush, center.X-radius, center.Y-radius, 60, 60);
+				g.DrawArc(pen, center.X-radius, center.Y-radius, 60, 60, 0, 360);
+			}
 		}
 	}
 }

@@ -34,10 +34,9 @@ namespace Monotree.Shapes
 
         public override void Draw(Graphics g)
         {
-            // The name is passed as a single family name; if no installed family matches, GDI+
-            // substitutes a default.
-            Font font = new Font("Verdana, Arial, Helvetica, sans-serif", 8);
-            g.DrawString(text, font, Brushes.White, rect);
+            // Where Verdana is not installed, GDI+ substitutes a default family.
+            using (Font font = new Font("Verdana", 8))
+                g.DrawString(text, font, Brushes.White, rect);
         }
     }
 }

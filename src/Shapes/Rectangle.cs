@@ -42,6 +42,8 @@ namespace Monotree.Shapes
         /// </summary>
         public override void Update()
         {
+            if (gp != null)
+                gp.Dispose();
             gp = new GraphicsPath();
             // Each arc spans 16 pixels, twice the radius, starting 16 pixels in from the right and
             // bottom edges. Some straight edges therefore end where the next arc starts, and
@@ -61,8 +63,12 @@ namespace Monotree.Shapes
 
         public override void Draw(Graphics g)
         {
-            g.FillPath(new SolidBrush(background), gp);
-            g.DrawPath(new Pen(Color.Black, 2), gp);
+            using (SolidBrush brush = new SolidBrush(background))
+            using (Pen pen = new Pen(Color.Black, 2))
+            {
+                g.FillPath(brush, gp);
+                g.DrawPath(pen, gp);
+            }
         }
     }
 }
