@@ -75,24 +75,21 @@ public class RevisionsTests
     [Fact]
     public void LinksInEitherOrderAndSkipsMissingRevisions()
     {
-        var revisions = new Revisions();
-        foreach (var line in history.Reverse())
-            revisions.AddWithChildren(line[0], history.Where(l => l.Skip(1).Contains(line[0])).Select(l => l[0]).ToList());
-        revisions.Align();
-        AssertLinkedAsHistory(revisions);
-        Assert.Null(revisions["unknown"]);
+        foreach (var order in new[] { history.Reverse().ToArray(), history })
+        {
+            var revisions = new Revisions();
+            foreach (var line in order)
+                revisions.AddWithChildren(line[0], history.Where(l => l.Skip(1).Contains(line[0])).Select(l => l[0]).ToList());
+            revisions.Align();
+            AssertLinkedAsHistory(revisions);
+            Assert.Null(revisions["unknown"]);
+        }
 
         var parentsFirst = new Revisions();
         foreach (var line in history.Reverse())
             parentsFirst.AddWithParents(line[0], line.Skip(1).ToList());
         parentsFirst.Align();
         AssertLinkedAsHistory(parentsFirst);
-
-        var childrenFirst = new Revisions();
-        foreach (var line in history)
-            childrenFirst.AddWithChildren(line[0], history.Where(l => l.Skip(1).Contains(line[0])).Select(l => l[0]).ToList());
-        childrenFirst.Align();
-        AssertLinkedAsHistory(childrenFirst);
 
         var partial = new Revisions();
         partial.AddWithParents("y", new List<string> { "x" });
