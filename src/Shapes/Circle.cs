@@ -45,12 +45,11 @@ namespace Monotree.Shapes
 
 		public override void Draw(Graphics g)
 		{
-			// Sixty is twice the radius, the circle's full diameter.
 			using (SolidBrush brush = new SolidBrush(background))
 			using (Pen pen = new Pen(Color.Black, 2))
 			{
-				g.FillEllipse(brush, center.X-radius, center.Y-radius, 60, 60);
-				g.DrawArc(pen, center.X-radius, center.Y-radius, 60, 60, 0, 360);
+				g.FillEllipse(brush, center.X-radius, center.Y-radius, radius*2, radius*2);
+				g.DrawArc(pen, center.X-radius, center.Y-radius, radius*2, radius*2, 0, 360);
 			}
 		}
 	}
