@@ -38,7 +38,7 @@ namespace Monotree
             {
                 Shapes<Shape> shapes = new Shapes<Shape>();
                 foreach(Revision rev in revisions)
-                    shapes.AddRange(rev.Shapes.ToArray());
+                    shapes.AddRange(rev.Shapes);
                 // Collects every revision's shapes and sorts them by layer, so the result can be
                 // drawn in one pass.
                 shapes.Sort();

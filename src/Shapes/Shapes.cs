@@ -29,7 +29,6 @@ namespace Monotree.Shapes
 	    public void Clear() { shapes.Clear(); }
 	    public bool Contains(T shape) { return shapes.Contains(shape); }
 	    public void CopyTo(T[] array, int arrayIndex) { shapes.CopyTo(array, arrayIndex); }
-	    public T[] ToArray() { return shapes.ToArray(); }
 	    public bool Remove(T shape) { return shapes.Remove(shape); }
 	    public int IndexOf(T shape) { return shapes.IndexOf(shape); }
 	    public void Insert(int index, T shape) { shapes.Insert(index, shape); }
